@@ -1,0 +1,6 @@
+public enum CrystalSize
+{
+	Small,
+	Medium,
+	Big
+}

@@ -1,0 +1,4 @@
+namespace Type {
+    public enum FactionType {
+    }
+}
