@@ -134,6 +134,7 @@ public static class Levels
 		Animate(attacker, "idle", ("idle", 1), ("attack", 45));
 		PukeTest pukeTest = attacker.AddComponent<PukeTest>();
 		pukeTest.puke = Animate(Make("Puke", attacker.transform, 0.5f, 0.5f), "puke", ("puke", 12));
+		pukeTest.puke.gameObject.SetActive(false);
 		pukeTest.target = Make("Target", null, 6f).transform;
 		Make("Puke Splatter", pukeTest.target).SetActive(false);
 	}

@@ -117,10 +117,10 @@ public static class Program
 	private static string ActionsStatus()
 	{
 		ActionQueue[] pieces = { GameObject.Find("Piece 1").GetComponent<ActionQueue>(), GameObject.Find("Piece 2").GetComponent<ActionQueue>() };
-		string positions = string.Join(" ", pieces.Select(piece => piece.transform.localPosition));
+		string positions = string.Join(" ", pieces.Select(piece => piece.transform.localPosition.x + "," + piece.transform.localPosition.y));
 		if (positions == lastPositions)
 		{
-			standingPositions = positions;
+			standingPositions = string.Join(" ", pieces.Select(piece => piece.transform.localPosition));
 		}
 		lastPositions = positions;
 		ActionCanvas canvas = ShownCanvas();

@@ -401,6 +401,8 @@ public class Dinosaur : MonoBehaviour
 
 	public IEnumerator LoseRound()
 	{
+		// What it carries is lost with the round, so tea time weighs nothing for it.
+		Crystals.Clear();
 		CurrentMeteor = -1;
 		transform.parent = home;
 		transform.position = home.position;
