@@ -2,7 +2,6 @@
 // screen, logging, sound, sprites, camera and small component types. No renderer: the console
 // is the screen.
 using System;
-using System.Linq;
 
 namespace UnityEngine
 {

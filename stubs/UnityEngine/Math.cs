@@ -156,7 +156,7 @@ namespace UnityEngine
 		// The int form leaves out max; the float form takes both ends.
 		public static int Range(int min, int max) => max > min ? random.Next(min, max) : min;
 
-		public static float Range(float min, float max) => min + (float)random.NextDouble() * (max - min);
+		public static float Range(float min, float max) => min + random.Next(16777217) / 16777216f * (max - min);
 	}
 
 	public static class Time
