@@ -44,7 +44,7 @@ namespace UnityEngine
 			}
 			else if (obj is Component component)
 			{
-				if (component is MonoBehaviour behaviour && behaviour.awoken && behaviour.enabled && component.gameObject.activeInHierarchy)
+				if (component is MonoBehaviour behaviour && behaviour.Live)
 				{
 					behaviour.Call("OnDisable");
 				}
