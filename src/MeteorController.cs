@@ -49,7 +49,7 @@ public class MeteorController : MonoBehaviour
 				Meteors.RemoveAt(i);
 				killedMeteors++;
 				yield return StartCoroutine(meteor.Die());
-				Destroy(meteor);
+				Destroy(meteor.gameObject);
 			}
 			else
 			{

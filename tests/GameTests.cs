@@ -146,6 +146,7 @@ public class GameTests
 	public void RoundEndWeighsThoseHomeAndStrandsTheRest()
 	{
 		Dinosaur[] dinosaurs = StartHumanMatch();
+		GameObject eaten = meteors[0].gameObject;
 		Turn(KeyCode.Z, KeyCode.A, KeyCode.LeftArrow);
 		// Dinosaurs 1 and 2 eat; 3 turns and passes the taken meteors on its way home.
 		Turn(KeyCode.X, KeyCode.S, KeyCode.UpArrow);
@@ -156,6 +157,8 @@ public class GameTests
 		Assert.Equal(2, game.Round);
 		Assert.True(dinosaurs[0].Score > 0 && dinosaurs[1].Score > 0 && dinosaurs[2].Score == 0);
 		Assert.Equal(4, meteors.Count);
+		// The emptied meteor goes with its object, not only its Meteor component.
+		Assert.True(eaten == null);
 		Assert.Equal(1, milk.Milk);
 
 		int[] scores = dinosaurs.Select(dinosaur => dinosaur.Score).ToArray();
