@@ -58,6 +58,6 @@ public abstract class HitArea : MonoBehaviour {
 	public static LayerMask GetLayerMask(int layer) {
 		// For example, layer 8 gives 256. An unknown layer name gives -1, and C# masks the shift
 		// count, so 1 << -1 yields the layer-31 bit rather than an empty mask.
-		return (LayerMask) (((int)1) << layer);
+		return 1 << layer;
 	}
 }

@@ -55,7 +55,7 @@ public class Scale : MonoBehaviour
 	public IEnumerator WeighDinosaur(Dinosaur dinosaur)
 	{
 		// Start at rest
-		dial.localRotation = Quaternion.Euler(0f, 0f, Mathf.LerpAngle(minRotation, maxRotation, (float)dinosaur.Score / (float)maxScore));
+		dial.localRotation = Quaternion.Euler(0f, 0f, Mathf.LerpAngle(minRotation, maxRotation, (float)dinosaur.Score / maxScore));
 
 		// Get points from the dinosaur's crystals
 		while (dinosaur.Crystals.Count > 0)
@@ -94,7 +94,7 @@ public class Scale : MonoBehaviour
 
 			float duration = 0.75f;
 
-			StartCoroutine(Auto.RotateTo(dial, Quaternion.Euler(0f, 0f, Mathf.LerpAngle(minRotation, maxRotation, (float)dinosaur.Score / (float)maxScore)), duration, EaseType.SineOut));
+			StartCoroutine(Auto.RotateTo(dial, Quaternion.Euler(0f, 0f, Mathf.LerpAngle(minRotation, maxRotation, (float)dinosaur.Score / maxScore)), duration, EaseType.SineOut));
 			StartCoroutine(Auto.AlphaTo(cookie, 1f, duration));
 			StartCoroutine(Auto.AlphaTo(cookieLabel, 1f, duration));
 			// Only the move is awaited. The rotate and fades share its duration.
